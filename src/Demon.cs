@@ -3,12 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Drives Demon.Logic: run ticks the wave, stop waits for a restart, special waits out a paused
-/// hint.
-/// </summary>
-public enum GameStatus { run,stop,special}
-
-/// <summary>
 /// Wave controller: timer, score target, special teleports, hints and game over; reached through
 /// the static instance.
 /// </summary>

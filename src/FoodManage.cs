@@ -40,7 +40,7 @@ public class FoodManage : MonoBehaviour {
 	void Update() {
 		// Runs only while the game status is run, so open slots keep their remaining time while
 		// paused.
-		if (Demon.instance.getGameStatus == Demon.GameStatus.run) {
+		if (Demon.instance.getGameStatus == GameStatus.run) {
 			Logic();
 		}
 	}
