@@ -56,7 +56,7 @@ public class FoodManage : MonoBehaviour {
 				isDelayed1 = true;
 			}
 			else if (!foodMatures[1].enabled) {
-				showTime0 = 1f;
+				showTime1 = 0;
 				foodMatures[1].enabled = true;
 				foodMatures[1].sprite = foodSprites[foodIndex];
 				isDelayed2 = true;

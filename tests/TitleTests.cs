@@ -9,24 +9,22 @@ public class TitleTests
     public void SevenClicksPageThroughTheExplainImagesThenLoadTheMainScene()
     {
         Host.Start(0);
-        Assert.Contains("ExplainImage0", Host.Show());
-        Assert.Contains("Title/Word", Host.Show());
+        Assert.Equal("-", Game.Shown("Title/ExplainImageBase/ExplainImage0"));
+        Assert.Equal("-", Game.Shown("Title/Word"));
+        Assert.Null(Game.Find("Title/SceneLoad"));
         for (int i = 1; i <= 6; i++)
         {
-            Host.Run("click");
-            var screen = Host.Show();
-            Assert.Contains("ExplainImage" + i, screen);
-            Assert.DoesNotContain("ExplainImage" + (i - 1), screen);
-            Assert.DoesNotContain("Title/Word", screen);
+            Game.Run("click");
+            Assert.Equal("-", Game.Shown("Title/ExplainImageBase/ExplainImage" + i));
+            Assert.Null(Game.Shown("Title/ExplainImageBase/ExplainImage" + (i - 1)));
+            Assert.Null(Game.Find("Title/Word"));
         }
-        Host.Run("click");
-        Assert.DoesNotContain("ExplainImage6", Host.Show());
-        Host.Run("wait 0.4");
+        Game.Run("click", "wait 0.3", "click");
+        Assert.Null(Game.Shown("Title/ExplainImageBase/ExplainImage6"));
+        Assert.InRange(Game.Find("Title/SceneLoad/RateBG/Rate").GetComponent<UnityEngine.UI.Image>().fillAmount, 0.63f, 0.7f);
+        Game.Run("wait 0.1");
         Assert.Equal(0, Engine.sceneIndex);
-        Assert.Contains("Rate: image -, fill 0.8", Host.Show());
-        Host.Run("wait 0.2");
-        Assert.Equal(1, Engine.sceneIndex);
-        Host.Run("click");
+        Game.Run("wait 0.1");
         Assert.Equal(1, Engine.sceneIndex);
     }
 }
