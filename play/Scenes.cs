@@ -128,10 +128,10 @@ public static class Scenes
         Make("FoamBase/LookPos", 0, 0);
         Make("IronBase", 206, 100, typeof(IronBase));
         Make("IronBase/LookPos", 0, 0);
-        Make("IronBase/SpawnPos", 0, 3);
-        Make("IronAttackBase/IronAttackPos1", 203, 103);
-        Make("IronAttackBase/IronAttackPos2", 203, 97);
-        Box(Make("IronAttack", 203, 97, typeof(IronAttack)), 1, 1, true);
+        Make("IronBase/SpawnPos", 6, 3);
+        Make("IronAttackBase/IronAttackPos1", 200, 103);
+        Make("IronAttackBase/IronAttackPos2", 200, 97);
+        Box(Make("IronAttack", 200, 97, typeof(IronAttack)), 1, 1, true);
         Body(Make("Magic", 304, 100, typeof(Magic)), 0);
         Make("Magic/LookPos", 0, 0);
         Make("Magic/LookMessage", 0, 1.5f, typeof(SpriteRenderer));
