@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -47,6 +48,20 @@ static class Game
     {
         for (int i = 0; i < 2000 && Mathf.Abs(X - x) > 0.1f; i++) Run(X < x ? "stick 1" : "stick -1", "wait 0.0167");
         Run("stick 0", "wait 0.05");
+    }
+
+    // Runs frames and returns the x of each object of that name that appears, in order.
+    public static List<float> Spawns(string name, float seconds)
+    {
+        var seen = new HashSet<GameObject>(Engine.All().Where(g => g.name == name));
+        var xs = new List<float>();
+        for (int i = 0; i < seconds * 60; i++)
+        {
+            Engine.Frame();
+            foreach (var g in Engine.All())
+                if (g.name == name && seen.Add(g)) xs.Add(g.transform.position.x);
+        }
+        return xs;
     }
 
     // Runs frames until the condition holds; false after the given seconds.
