@@ -20,15 +20,19 @@ public class EnemyTests
     }
 
     [Fact]
-    public void AkdoStrikesTwiceAsOftenOnceTheFruitIsEaten()
+    public void AkdoStrikesTwiceAsOftenOnceTheFruitIsEatenAndEveryStrikeHurts()
     {
         Game.Main();
         Game.Place(140);
         Assert.Equal(2, Game.Spawns("AkdoAttack", 3.45f).Count);
+        Game.Run("key I");
         Game.Place(114);
         Game.Run("eat", "wait 1");
         Game.Place(140);
-        Assert.Equal(4, Game.Spawns("AkdoAttack", 3.25f).Count);
+        Game.Run("wait 0.05");
+        float hp = Game.Hp;
+        Assert.Equal(4, Game.Spawns("AkdoAttack", 3.2f).Count);
+        Assert.True(Game.Until(() => Game.Hp == hp - 8, 0.5f));
     }
 
     [Fact]

@@ -7,7 +7,7 @@ namespace UnityEngine
     public class Object
     {
         static int lastId;
-        readonly int id = ++lastId;
+        int id = ++lastId;
         string objectName = "";
         public virtual string name { get => objectName; set => objectName = value; }
         public int GetInstanceID() => id;
@@ -16,9 +16,7 @@ namespace UnityEngine
         // Copies a prefab with its children and components and wakes the copy in the scene.
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            var map = new Dictionary<Object, Object>();
-            var copy = ((GameObject)(Object)original).Copy(map);
-            foreach (var pair in map) if (pair.Value is Component c) c.Remap(map);
+            var copy = ((GameObject)(Object)original).Copy();
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             Engine.roots.Add(copy);
@@ -34,8 +32,9 @@ namespace UnityEngine
 
         internal Object ShallowCopy()
         {
-            var o = (Object)MemberwiseClone();
-            return o;
+            var copy = (Object)MemberwiseClone();
+            copy.id = ++lastId;
+            return copy;
         }
     }
 
@@ -124,25 +123,23 @@ namespace UnityEngine
             return null;
         }
 
-        internal GameObject Copy(Dictionary<Object, Object> map)
+        internal GameObject Copy()
         {
             var copy = new GameObject(name, transform is RectTransform) { tag = tag, activeSelf = activeSelf };
-            map[this] = copy;
             copy.transform.localPosition = transform.localPosition;
             copy.transform.localRotation = transform.localRotation;
             copy.transform.localScale = transform.localScale;
             if (transform is RectTransform rect) ((RectTransform)copy.transform).sizeDelta = rect.sizeDelta;
-            map[transform] = copy.transform;
             foreach (var c in components)
             {
                 if (c is Transform) continue;
                 var cc = (Component)c.ShallowCopy();
                 cc.Reset();
-                map[c] = copy.Attach(cc);
+                copy.Attach(cc);
             }
             foreach (var child in transform.children)
             {
-                var cg = child.gameObject.Copy(map);
+                var cg = child.gameObject.Copy();
                 cg.transform.parent = copy.transform;
                 copy.transform.children.Add(cg.transform);
             }
@@ -154,21 +151,13 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
 
         // A copied component starts fresh in the engine's own bookkeeping.
         internal virtual void Reset() { }
-
-        // Fields that pointed into the original prefab point into the copy.
-        internal void Remap(Dictionary<Object, Object> map)
-        {
-            for (var t = GetType(); t != typeof(Component); t = t.BaseType)
-                foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
-                    if (f.GetValue(this) is Object o && map.TryGetValue(o, out var copy)) f.SetValue(this, copy);
-        }
     }
 
     public class Behaviour : Component

@@ -24,7 +24,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public struct RaycastHit2D
@@ -37,7 +36,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public const float Gravity = -9.81f;
+        const float Gravity = -9.81f;
         internal static HashSet<(int, int)> touching = new HashSet<(int, int)>();
 
         public static RaycastHit2D Linecast(Vector2 start, Vector2 end)
