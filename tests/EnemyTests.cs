@@ -9,7 +9,7 @@ public class EnemyTests
     [Fact]
     public void AkdoStrikesFromTwoBelowThePlayerOnItsLine()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("key I");
         Game.Place(140);
         Assert.True(Game.Until(() => Game.Find("AkdoAttack") != null, 2));
@@ -22,7 +22,7 @@ public class EnemyTests
     [Fact]
     public void AkdoStrikesTwiceAsOftenOnceTheFruitIsEatenAndEveryStrikeHurts()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Place(140);
         Assert.Equal(2, Game.Spawns("AkdoAttack", 3.45f).Count);
         Game.Run("key I");
@@ -38,7 +38,7 @@ public class EnemyTests
     [Fact]
     public void TheBarbarianAttacksOnceThePlayerHasEatenItsKid()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("key I");
         Game.Place(Game.At("Barbarian_Kid").x);
         Game.Run("eat", "wait 0.5");
@@ -52,7 +52,7 @@ public class EnemyTests
     [Fact]
     public void TheKidFollowsTheAdultAndANewOneIsBornWithTheFoodReset()
     {
-        Game.Main();
+        Game.MainScene();
         Assert.Equal(new Vector3(199, 10, 0), Game.At("Barbarian_Kid"));
         Assert.True(Game.Until(() => Mathf.Abs(Game.At("Barbarian").x - Game.At("Barbarian_Kid").x) > 4, 20));
         Game.Run("wait 0.0167");
@@ -67,7 +67,7 @@ public class EnemyTests
     [Fact]
     public void TheDragonWakesChasesAndSetsTheBuildingOnFireUntilThePlayerLeaves()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("key I");
         Game.Place(250);
         Assert.NotEmpty(Game.Spawns("LookMessage", 2));
@@ -82,7 +82,7 @@ public class EnemyTests
     [Fact]
     public void TheHandRisesWhereItsWarningWasAndEatsTheFlowerWithThePlayer()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Place(310);
         var warning = Game.Spawns("HandMessage", 2.6f);
         Assert.Single(warning);
@@ -94,7 +94,7 @@ public class EnemyTests
     [Fact]
     public void TheHandNeverUsesTheSamePointTwiceInARow()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Place(310);
         var points = Game.Spawns("HandMessage", 25);
         Assert.True(points.Count >= 9);
@@ -104,7 +104,7 @@ public class EnemyTests
     [Fact]
     public void TheMouseWakesWarnsWithAttacksAndSleepsOnceThePlayerLeaves()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("key I");
         Game.Place(352);
         Assert.True(Game.Until(() => Game.State("Mouse") == 1, 6));
@@ -119,7 +119,7 @@ public class EnemyTests
     [Fact]
     public void TheTreantsWhirlwindEatsTheFlowerOnItsWay()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Place(440);
         Assert.True(Game.Until(() => Game.State("Treant") == 1, 6));
         Assert.True(Game.Until(() => Game.Find("DemonAttack") != null, 1));

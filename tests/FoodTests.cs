@@ -12,7 +12,7 @@ public class FoodTests
     [Fact]
     public void FlowersRipenInTwentySecondsWhileEggFruitAndRatStartRipe()
     {
-        Game.Main();
+        Game.MainScene();
         foreach (var food in new[] { "Egg", "Fruit", "Rat" })
         {
             Assert.Equal(1, Game.State(food));
@@ -28,7 +28,7 @@ public class FoodTests
     [Fact]
     public void TheTreeGrowsAnAppleThatRipensAndDropsToThePickupPoint()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("wait 12.9");
         Assert.InRange(Fill("TreesBase/Trees"), 0.98f, 1);
         Assert.Equal(0, Game.Count("Apple"));
@@ -46,7 +46,7 @@ public class FoodTests
     [Fact]
     public void ARipeAppleWaitsAboveWhileAnotherLiesAtThePickupPoint()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("wait 48");
         Assert.NotNull(Game.Find(Pickup + "/Apple"));
         Assert.Equal(1, Game.State(Spawn + "/Apple"));
@@ -59,7 +59,7 @@ public class FoodTests
     [Fact]
     public void RipeFoodAndANewbornKidAnnounceThemselves()
     {
-        Game.Main();
+        Game.MainScene();
         Assert.True(Game.Until(() => Game.Shown(Sms1) == "Sprites/FoodMature/FM_Barbarian_Kid", 0.1f));
         Game.Run("wait 19.8");
         Assert.Null(Game.Shown(Sms1));
@@ -75,7 +75,7 @@ public class FoodTests
     [Fact]
     public void ASecondMessageTakesTheFreeSlotAndEachHidesAfterTwoRunningSeconds()
     {
-        Game.Main();
+        Game.MainScene();
         Assert.True(Game.Until(() => Game.Shown(Sms1) != null, 0.1f));
         Game.WalkTo(107);
         Game.Run("eat", "wait 0.5", "key I");

@@ -11,7 +11,7 @@ static class Game
     public const string PassCount = "Canvas/GameTime/PassCount";
     public const string Tip = "Canvas/Tip";
 
-    public static void Main(int seed = 1)
+    public static void MainScene(int seed = 1)
     {
         Random.InitState(seed);
         Host.Start(1);

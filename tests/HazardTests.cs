@@ -10,7 +10,7 @@ public class HazardTests
     [Fact]
     public void FoamThrownUpAtTheSpotShowsTipOne()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Place(100, 100);
         Assert.True(TipShows(1, 0.4f));
         Assert.True(Game.Find("FoamBase").GetComponent<AudioSource>().isPlaying);
@@ -19,7 +19,7 @@ public class HazardTests
     [Fact]
     public void IronAttackSwingsThroughTheSpotAndShowsTipTwoOncePerTwentySeconds()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Place(200, 100);
         Assert.True(Game.Until(() => Game.At("IronAttack").y > 97, 2));
         Assert.True(TipShows(2, 0.5f));
@@ -31,7 +31,7 @@ public class HazardTests
     [Fact]
     public void AnIronThatTouchesThePlayerSticksAndPinsHim()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Place(210, 100);
         Assert.True(Game.Until(() => Game.Find("Player/Iron") != null, 5));
         float x = Game.X;
@@ -42,7 +42,7 @@ public class HazardTests
     [Fact]
     public void OnlyThePlayerWhoMovesDrawsTheMagicCopiesAndTheRealOneShowsTipThree()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Place(300, 100);
         Assert.Empty(Game.Spawns("MagicAttack", 2));
         Game.Run("stick 1", "wait 0.1", "stick 0");
@@ -53,7 +53,7 @@ public class HazardTests
     [Fact]
     public void ATumblerThatLandsOnThePlayerShowsTipFive()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Place(400, 100);
         Assert.True(Game.Until(() => Game.Find("Tumbler") != null, 1));
         Assert.True(Game.Find("TumblerBase").GetComponent<AudioSource>().isPlaying);
@@ -63,7 +63,7 @@ public class HazardTests
     [Fact]
     public void TheWeaselSendsThePlayerBackTwiceThenShowsTipFour()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Place(500, 100);
         Game.Run("stick 1");
         for (int send = 0; send < 2; send++)
@@ -77,7 +77,7 @@ public class HazardTests
     [Fact]
     public void LeavingTheWeaselsLineGivesItBothSendsAgain()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Place(500, 100);
         Game.Run("stick 1");
         Assert.True(Game.Until(() => Game.X > 501, 1));

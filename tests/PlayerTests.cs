@@ -6,7 +6,7 @@ public class PlayerTests
     [Fact]
     public void TheStickMovesThePlayerAtSevenUnitsASecondFacingTheWayOfTravel()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("stick 1", "wait 1");
         Assert.InRange(Game.X, 106.8f, 107.1f);
         Assert.Equal(1, Game.State("Player"));
@@ -23,7 +23,7 @@ public class PlayerTests
     [Fact]
     public void EatingTheRipeEggCostsTheSpitAndGivesEight()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("key I", "wait 0.1");
         Game.WalkTo(107);
         Game.Run("eat");
@@ -41,7 +41,7 @@ public class PlayerTests
     [Fact]
     public void UnripeFoodIsLeftWhileASpatStarIsEatenBack()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("key I", "wait 0.1");
         Game.WalkTo(94);
         Game.Run("eat", "wait 1");
@@ -57,7 +57,7 @@ public class PlayerTests
     [Fact]
     public void TheHpPanelEasesToAGainAndDropsAtOnceToZero()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("key I", "wait 0.0167");
         Assert.Equal("4", Game.Text(Game.HpText));
         Game.Run("wait 0.1");
@@ -73,7 +73,7 @@ public class PlayerTests
     [Fact]
     public void HpStopsAtTheTargetAndOnlyOtherHurtsThanTheSpitSound()
     {
-        Game.Main();
+        Game.MainScene();
         var sound = Game.Find("PlayerManage").GetComponent<AudioSource>();
         Game.Run("key I", "wait 0.1");
         Game.WalkTo(107);
@@ -92,7 +92,7 @@ public class PlayerTests
     [Fact]
     public void TheTipButtonShowsTheAreaTipAndStopsTimeUntilPressedAgain()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("tip");
         Assert.Equal("Sprites/Tip/TipP1", Game.Shown("Canvas/TipButton/TipImage"));
         Assert.Equal(0, Time.timeScale);
@@ -109,7 +109,7 @@ public class PlayerTests
     [Fact]
     public void StandingOnAnAreaShowsItsNameAndMakesItTheTipsArea()
     {
-        Game.Main();
+        Game.MainScene();
         Assert.Equal("Sprites/PassName/P2", Game.Shown("Canvas/PassName"));
         Game.WalkTo(130);
         Assert.Equal("Sprites/PassName/P3", Game.Shown("Canvas/PassName"));
@@ -120,7 +120,7 @@ public class PlayerTests
     [Fact]
     public void TheCameraFollowsThePlayerAndShakesWhenANewWaveStarts()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("stick 1", "wait 0.5", "stick 0", "wait 0.1");
         Assert.Equal(new Vector3(Game.X, 12, -10), Game.At("Main Camera"));
         Game.Run("key I", "key I");

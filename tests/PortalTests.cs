@@ -8,7 +8,7 @@ public class PortalTests
     [Fact]
     public void WalkingIntoTheTransmitSendsThePlayerToItsPoint()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("stick -1");
         Assert.True(Game.Until(() => Game.X < 75, 3));
         Assert.Equal(70, Game.X, 1);
@@ -17,7 +17,7 @@ public class PortalTests
     [Fact]
     public void TheLordSendsThePlayerOnToOneOfItsPoints()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("stick -1");
         Assert.True(Game.Until(() => Game.X > 100, 6));
         Assert.Contains(Game.X, LordPoints);
@@ -28,7 +28,7 @@ public class PortalTests
     [Fact]
     public void TheLordNeverRepeatsItsLastPointAndStopsAtZeroUntilKeyP()
     {
-        Game.Main();
+        Game.MainScene();
         float last = 0;
         for (int ride = 0; ride < 12; ride++)
         {

@@ -9,7 +9,7 @@ public class WaveTests
     [Fact]
     public void TheClockCountsDownFromSixtyBesideTheWaveAndItsScore()
     {
-        Game.Main();
+        Game.MainScene();
         Assert.Equal("60", Game.Text(Game.PassTime));
         Assert.Equal("1", Game.Text(Game.PassCount));
         Assert.Equal("15", Game.Text(NeedScore));
@@ -21,7 +21,7 @@ public class WaveTests
     [Fact]
     public void ReachingTheTargetWinsTheWaveAndSetsUpTheNext()
     {
-        Game.Main();
+        Game.MainScene();
         Game.WalkTo(107);
         Game.Run("eat", "wait 1", "key P", "key I", "wait 0.1");
         Assert.Equal("Sprites/Tip/SpecialTip0", Game.Shown(Game.Tip));
@@ -42,7 +42,7 @@ public class WaveTests
     [Fact]
     public void TheClockRunningOutBelowTheTargetEndsTheGameAndSpaceReplaysTheWave()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("key O", "key O", "key O", "wait 6.1");
         Assert.True(Game.At("Player").y > 50);
         Game.Run("stick -1", "wait 0.3", "stick 0", "key O", "key O", "key O", "key O", "wait 0.1");
@@ -61,7 +61,7 @@ public class WaveTests
     [Fact]
     public void WinningTheFifthWaveShowsSuccessAndRestartReloadsTheScene()
     {
-        Game.Main();
+        Game.MainScene();
         foreach (int presses in new[] { 2, 2, 3, 3, 4 })
         {
             for (int i = 0; i < presses; i++) Game.Run("key I");
@@ -79,7 +79,7 @@ public class WaveTests
     [Fact]
     public void TheDemonWarnsAtTwentySecondsWhenTheScoreIsUnderAThird()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("key O", "key O", "wait 4.1");
         Assert.Equal(1, Game.State("Demon"));
         Assert.True(Game.Find("Demon").GetComponent<AudioSource>().isPlaying);
@@ -90,7 +90,7 @@ public class WaveTests
     [Fact]
     public void AThirdOfTheTargetAtTwentySecondsKeepsTheDemonQuiet()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("key I", "key O", "key O", "wait 4.1");
         Assert.Equal(0, Game.State("Demon"));
         Assert.False(Game.Find("Demon").GetComponent<AudioSource>().isPlaying);
@@ -99,7 +99,7 @@ public class WaveTests
     [Fact]
     public void ThirtySecondsInThePlayerIsSentToASpecialSpotAndTransmitSpecialBringsHimBack()
     {
-        Game.Main();
+        Game.MainScene();
         Game.Run("wait 30.1");
         var spot = Game.At("Player");
         Assert.Equal(100, spot.y);
@@ -118,7 +118,7 @@ public class WaveTests
     [Fact]
     public void EachHazardShowsItsTipAndTheFiveSpotsAreEachUsedOnce()
     {
-        Game.Main();
+        Game.MainScene();
         var used = new HashSet<int>();
         for (int round = 0; round < 5; round++)
         {
