@@ -76,10 +76,10 @@ public static class Scenes
             Box(Make("Ground" + i, 60 + 40 * i, 9, typeof(PassManage)), 40, 1.2f, false).GetComponent<PassManage>().passIndex = i;
 
         float[] flowers = { 94, 418, 310 };
-        for (int i = 0; i < flowers.Length; i++) Grows(Food(Make("FlowerBase/Flower" + i, flowers[i], 10, typeof(Flower)), foodType.Flower));
-        Grows(Food(Make("Egg", 107, 10, typeof(Egg)), foodType.Egg));
-        Grows(Food(Make("Fruit", 114, 10, typeof(Fruit)), foodType.Fruit));
-        Grows(Food(Make("Rat", 356, 10, typeof(Rat)), foodType.Rat));
+        for (int i = 0; i < flowers.Length; i++) Grows("FlowerBase/Flower" + i, flowers[i], typeof(Flower), foodType.Flower);
+        Grows("Egg", 107, typeof(Egg), foodType.Egg);
+        Grows("Fruit", 114, typeof(Fruit), foodType.Fruit);
+        Grows("Rat", 356, typeof(Rat), foodType.Rat);
         Make("TreesBase/Trees", 88, 10, typeof(AudioSource), typeof(Trees));
         Make("TreesBase/Trees/TimeCanvas/Time", 0, 4, typeof(Image));
         Make("TreesBase/Trees/AppleSpawnPos", 0, 3);
@@ -213,17 +213,12 @@ public static class Scenes
         return go;
     }
 
-    // What the ripening food looks up: its collider, Animator, AudioSource and TimeCanvas/Time bar.
-    static void Grows(GameObject go)
+    // Ripening food on the strip, with what it looks up: its collider, Animator, AudioSource and
+    // TimeCanvas/Time bar.
+    static void Grows(string path, float x, Type script, foodType kind)
     {
-        Box(go, 1, 1, true);
-        go.AddComponent<Animator>();
-        go.AddComponent<AudioSource>();
-        var bar = new GameObject("TimeCanvas");
-        bar.transform.SetParent(go.transform);
-        var time = new GameObject("Time", typeof(Image));
-        time.transform.SetParent(bar.transform);
-        time.transform.localPosition = new Vector3(0, 1);
+        Box(Food(Make(path, x, 10, typeof(Animator), typeof(AudioSource), script), kind), 1, 1, true);
+        Make(path + "/TimeCanvas/Time", 0, 1, typeof(Image));
     }
 
     static void Clip(GameObject go, int state, float length, string function, params (float time, int arg)[] events)
