@@ -104,7 +104,7 @@ public static class Scenes
         Clip(dragon, 3, 0.6f, "OnAnimationEvents", (0.3f, 3));
         Make("Dragon/TopPos", -1, 0.5f);
         Make("Dragon/LookMessage2", 0, 1.5f, typeof(SpriteRenderer));
-        Box(Make("Building", 250, 10), 4, 4, false).tag = "Building";
+        Box(Make("Building", 250, 10), 4, 4, true).tag = "Building";
 
         Make("Hand", 310, 14, typeof(Hand));
         Make("Hand/LookPos", 0, -4);

@@ -1,11 +1,8 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class EnemyTests
 {
-    static float Fill(string path) => Game.Find(path + "/TimeCanvas/Time").GetComponent<Image>().fillAmount;
-
     [Fact]
     public void AkdoStrikesFromTwoBelowThePlayerOnItsLine()
     {
@@ -88,7 +85,7 @@ public class EnemyTests
         Assert.Single(warning);
         Assert.Contains(warning[0], new[] { 308.5f, 310, 311.5f });
         Assert.Equal(warning, Game.Spawns("Hand", 1.5f));
-        Assert.True(Game.Until(() => Fill("FlowerBase/Flower2") < 0.01f, 1.5f));
+        Assert.True(Game.Until(() => Game.Fill("FlowerBase/Flower2") < 0.01f, 1.5f));
     }
 
     [Fact]
@@ -124,8 +121,8 @@ public class EnemyTests
         Assert.True(Game.Until(() => Game.State("Treant") == 1, 6));
         Assert.True(Game.Until(() => Game.Find("DemonAttack") != null, 1));
         Assert.Equal(427, Game.At("DemonAttack").x);
-        Assert.True(Fill("FlowerBase/Flower1") > 0.2f);
-        Assert.True(Game.Until(() => Fill("FlowerBase/Flower1") < 0.01f, 2));
+        Assert.True(Game.Fill("FlowerBase/Flower1") > 0.2f);
+        Assert.True(Game.Until(() => Game.Fill("FlowerBase/Flower1") < 0.01f, 2));
         Assert.Equal(0, Game.State("Treant"));
     }
 }

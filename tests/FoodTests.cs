@@ -1,13 +1,10 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class FoodTests
 {
     const string Sms1 = "Canvas/SMS_Notifier/SMS1", Sms2 = "Canvas/SMS_Notifier/SMS2";
     const string Spawn = "TreesBase/Trees/AppleSpawnPos", Pickup = "TreesBase/Trees/ApplePickupPos";
-
-    static float Fill(string path) => Game.Find(path + "/TimeCanvas/Time").GetComponent<Image>().fillAmount;
 
     [Fact]
     public void FlowersRipenInTwentySecondsWhileEggFruitAndRatStartRipe()
@@ -16,11 +13,11 @@ public class FoodTests
         foreach (var food in new[] { "Egg", "Fruit", "Rat" })
         {
             Assert.Equal(1, Game.State(food));
-            Assert.InRange(Fill(food), 1, 1.01f);
+            Assert.InRange(Game.Fill(food), 1, 1.01f);
         }
         Game.Run("wait 19.9");
         Assert.Equal(0, Game.State("FlowerBase/Flower0"));
-        Assert.InRange(Fill("FlowerBase/Flower0"), 0.99f, 1);
+        Assert.InRange(Game.Fill("FlowerBase/Flower0"), 0.99f, 1);
         Game.Run("wait 0.2");
         for (int i = 0; i < 3; i++) Assert.Equal(1, Game.State("FlowerBase/Flower" + i));
     }
@@ -30,17 +27,17 @@ public class FoodTests
     {
         Game.MainScene();
         Game.Run("wait 12.9");
-        Assert.InRange(Fill("TreesBase/Trees"), 0.98f, 1);
+        Assert.InRange(Game.Fill("TreesBase/Trees"), 0.98f, 1);
         Assert.Equal(0, Game.Count("Apple"));
         Game.Run("wait 0.2");
         Assert.Equal(new Vector3(88, 13, 0), Game.At(Spawn + "/Apple"));
         Game.Run("wait 9.8");
-        Assert.Equal(0, Fill("TreesBase/Trees"));
+        Assert.Equal(0, Game.Fill("TreesBase/Trees"));
         Assert.Equal(0, Game.State(Spawn + "/Apple"));
         Assert.True(Game.Until(() => Game.Find(Pickup + "/Apple") != null, 0.6f));
         Assert.Equal(1, Game.State(Pickup + "/Apple"));
         Game.Run("wait 1");
-        Assert.True(Fill("TreesBase/Trees") > 0);
+        Assert.True(Game.Fill("TreesBase/Trees") > 0);
     }
 
     [Fact]

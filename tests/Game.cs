@@ -28,6 +28,7 @@ static class Game
     public static string Text(string path) => Find(path).GetComponent<Text>().text;
     public static float Hp => float.Parse(Text(HpText));
     public static int State(string path) => Find(path).GetComponent<Animator>().GetInteger("State");
+    public static float Fill(string path) => Find(path + "/TimeCanvas/Time").GetComponent<Image>().fillAmount;
     public static int Count(string name) => Engine.All().Count(g => g.name == name);
 
     // The sprite of an Image on screen, or null.

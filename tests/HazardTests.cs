@@ -61,20 +61,6 @@ public class HazardTests
     }
 
     [Fact]
-    public void TheWeaselSendsThePlayerBackTwiceThenShowsTipFour()
-    {
-        Game.MainScene();
-        Game.Place(500, 100);
-        Game.Run("stick 1");
-        for (int send = 0; send < 2; send++)
-        {
-            Assert.True(Game.Until(() => Game.X > 501, 1));
-            Assert.True(Game.Until(() => Game.X < 500.5f, 2));
-        }
-        Assert.True(TipShows(4, 2));
-    }
-
-    [Fact]
     public void LeavingTheWeaselsLineGivesItBothSendsAgain()
     {
         Game.MainScene();

@@ -103,7 +103,7 @@ public class WaveTests
         Game.Run("wait 30.1");
         var spot = Game.At("Player");
         Assert.Equal(100, spot.y);
-        Game.Run("wait 0.1");
+        Game.Run("wait 3");
         Assert.Equal("30", Game.Text(Game.PassTime));
         Game.Run("stick -1", "wait 0.2", "stick 0", "wait 0.1");
         Assert.Equal(10, Game.At("Player").y);

@@ -19,7 +19,7 @@ namespace UnityEngine
 
     public enum KeyCode { A, D, I, J, O, P, Space, U }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {

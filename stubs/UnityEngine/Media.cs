@@ -71,6 +71,5 @@ namespace UnityEngine
 
     public class SpriteRenderer : Behaviour
     {
-        public Sprite sprite { get; set; }
     }
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
         string objectName = "";
         public virtual string name { get => objectName; set => objectName = value; }
         public int GetInstanceID() => id;
-        public override string ToString() => name;
 
         // Copies a prefab with its children and components and wakes the copy in the scene.
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
@@ -152,7 +151,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
-        public override string name { get => gameObject.name; set => gameObject.name = value; }
+        public override string name => gameObject.name;
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
 

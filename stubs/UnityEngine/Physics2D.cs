@@ -14,10 +14,9 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 size { get; set; } = new Vector2(1, 1);
-        public Vector2 offset { get; set; }
         public bool isTrigger { get; set; }
         public Rigidbody2D attachedRigidbody => GetComponent<Rigidbody2D>();
-        internal Vector2 center => (Vector2)transform.position + offset;
+        internal Vector2 center => transform.position;
     }
 
     public class Collision2D
