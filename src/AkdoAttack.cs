@@ -19,9 +19,9 @@ public class AkdoAttack : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // It rises 0.06 units per frame, so its speed depends on frame rate. It stops once its |y|
-        // is within 0.2 of the player's |y|.
-        if (Mathf.Abs(Mathf.Abs(transform.position.y) - Mathf.Abs(playerTrans.position.y)) > 0.2f)
+        // It rises 0.06 units per frame, so its speed depends on frame rate. It stops once its y
+        // is within 0.2 of the player's y.
+        if (Mathf.Abs(transform.position.y - playerTrans.position.y) > 0.2f)
         {
             Vector3 move = new Vector3(0, 0.06f, 0);
             transform.Translate(move);

@@ -32,8 +32,8 @@ public class Apple : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The 10 s ripening countdown runs only while the apple is not falling.
-        if (!isMove)
+        // The 10 s ripening countdown runs once, before the apple falls.
+        if (!isMove && state == 0)
         {
             edibilityTime += Time.deltaTime;
             if (edibilityTime >= edibilityTimer)

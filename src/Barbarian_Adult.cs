@@ -272,8 +272,8 @@ public class Barbarian_Adult : MonoBehaviour
                 transform.rotation = Quaternion.Euler(0, 0, 0);
             }
 
-            // Absolute x values are compared, and arrival is within 0.1.
-            if (Mathf.Abs(Mathf.Abs(transform.position.x) - Mathf.Abs(barbarianPos[move1Index].position.x)) > 0.1f)
+            // Arrival is within 0.1 on x.
+            if (Mathf.Abs(transform.position.x - barbarianPos[move1Index].position.x) > 0.1f)
             {
                 body.velocity = transform.right * move1Speed;
             }
@@ -319,15 +319,14 @@ public class Barbarian_Adult : MonoBehaviour
         if (!isFind)
         {
             isSpwanKid = true;
-            // This counter accumulates only while no player is detected. While isAttackCool is
-            // set, nothing resets it, and it trips again every 5 s.
+            // This counter accumulates only while no player is detected. Five seconds of that start
+            // the cooldown, and the next five end it.
             attackCoolTime += Time.deltaTime;
             if (attackCoolTime >= attackCoolTimer)
             {
                 attackCoolTime = 0;
-                // isAttackCool is cleared only when a kid is seen, so player detection stays off
-                // until then.
-                isAttackCool = true;
+                // Player detection stays off while isAttackCool is set; a seen kid also clears it.
+                isAttackCool = !isAttackCool;
                 isAttack = false;
             }
 
@@ -411,8 +410,8 @@ public class Barbarian_Adult : MonoBehaviour
                 transform.rotation = Quaternion.Euler(0, 0, 0);
             }
 
-            // The adult closes in until within 1.5 units of the target's |x|, then attacks.
-            if (Mathf.Abs(Mathf.Abs(transform.position.x) - Mathf.Abs(attackTrans.position.x)) > 1.5f)
+            // The adult closes in until within 1.5 units of the target on x, then attacks.
+            if (Mathf.Abs(transform.position.x - attackTrans.position.x) > 1.5f)
             {
                 body.velocity = transform.right * move2Speed;
                 state = Move2;

@@ -38,7 +38,7 @@ public class Barbarian_Kid : MonoBehaviour
         {
             // It starts following beyond 4 units and stops at 2. The gap between the two
             // thresholds avoids flicker. Facing is set only when it starts to move.
-            if (Mathf.Abs(Mathf.Abs(transform.position.x) - Mathf.Abs(barbarianAdultTrans.position.x)) > 4)
+            if (Mathf.Abs(transform.position.x - barbarianAdultTrans.position.x) > 4)
             {
                 state = Move;
                 isMove = true;
@@ -60,7 +60,7 @@ public class Barbarian_Kid : MonoBehaviour
 
         if (isMove)
         {
-            if (Mathf.Abs(Mathf.Abs(transform.position.x) - Mathf.Abs(barbarianAdultTrans.position.x)) > 2)
+            if (Mathf.Abs(transform.position.x - barbarianAdultTrans.position.x) > 2)
             {
                 body.velocity = transform.right * moveSpeed;
             }

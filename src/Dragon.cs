@@ -152,7 +152,7 @@ public class Dragon : MonoBehaviour {
 
                 // Chases until within 8 units along x, then stops and attacks; the shot itself is
                 // fired by animation event 3.
-                if (Mathf.Abs(Mathf.Abs(attackTrans.position.x) - Mathf.Abs(transform.position.x)) > 8f)
+                if (Mathf.Abs(attackTrans.position.x - transform.position.x) > 8f)
                 {
                     body.velocity = transform.right * -1 * moveSpeed;
                     state = Move;
@@ -181,7 +181,7 @@ public class Dragon : MonoBehaviour {
             
             // Walks back until within 0.3 units of RayPos on x, then sleeps facing the default
             // way.
-            if (Mathf.Abs(Mathf.Abs(transform.position.x) - Mathf.Abs(rayTrans.position.x)) > 0.3f)
+            if (Mathf.Abs(transform.position.x - rayTrans.position.x) > 0.3f)
             {
                 body.velocity = transform.right * -1 * moveSpeed;
                 state = Move;

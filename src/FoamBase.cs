@@ -29,7 +29,9 @@ public class FoamBase : MonoBehaviour {
 			for (int i = 0; i < hits.Length; i++) {
 				if (hits[i].collider.tag == "Player") {
 					isWork = true;
-					audioSource.Play();
+					if (!audioSource.isPlaying) {
+						audioSource.Play();
+					}
 					break;
 				}
 			}

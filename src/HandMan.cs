@@ -19,9 +19,9 @@ public class HandMan : MonoBehaviour {
 	}
 
 	void Update() {
-		// Compares absolute heights, so y = -2 and y = 2 count as level. The step is per frame, so
-		// the rise speed depends on frame rate.
-		if (Mathf.Abs(Mathf.Abs(transform.position.y) - Mathf.Abs(playerTrans.position.y)) > 0.2f) {
+		// Level means within 0.2 of the player's y. The step is per frame, so the rise speed
+		// depends on frame rate.
+		if (Mathf.Abs(transform.position.y - playerTrans.position.y) > 0.2f) {
 			Vector3 value = new Vector3(0, 0.06f, 0);
 			transform.Translate(value);
 		}

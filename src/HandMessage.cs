@@ -16,7 +16,7 @@ public class HandMessage : MonoBehaviour {
 	}
 
 	void Update() {
-		if (Mathf.Abs(Mathf.Abs(transform.position.y) - Mathf.Abs(playerTrans.position.y)) > 0.2f) {
+		if (Mathf.Abs(transform.position.y - playerTrans.position.y) > 0.2f) {
 			Vector3 value = new Vector3(0, 0.06f, 0);
 			transform.Translate(value);
 		}

@@ -23,10 +23,10 @@ public class LookMessage : MonoBehaviour {
 	/// </summary>
 	public void SetMove(int distance, bool direction) {
 		if (direction) {
-			movePos = new Vector3(transform.position.x + distance, transform.position.y, transform.rotation.z);
+			movePos = new Vector3(transform.position.x + distance, transform.position.y, transform.position.z);
 		}
 		else {
-			movePos = new Vector3(transform.position.x - distance, transform.position.y, transform.rotation.z);
+			movePos = new Vector3(transform.position.x - distance, transform.position.y, transform.position.z);
 		}
 		isMove = true;
 	}

@@ -74,7 +74,7 @@ public class Magic : MonoBehaviour {
 				isLook = false;
 				// The attack goes ahead only if the player moved at least 0.05 on x in the 0.05 s
 				// wait. For example, x 3.00 to 3.02 cancels it.
-				if (Mathf.Abs(Mathf.Abs(findPosNow.x) - Mathf.Abs(playerTrans.position.x)) >= 0.05f) {
+				if (Mathf.Abs(findPosNow.x - playerTrans.position.x) >= 0.05f) {
 					isFind = true;
 				}
 				else {

@@ -44,6 +44,24 @@ public class EnemyTests
         Assert.True(Game.Until(() => Game.State("Barbarian") == 3, 3));
         Assert.True(Game.Until(() => Game.Hp == 8, 1));
         Assert.True(Game.Until(() => Game.State("Barbarian") == 0, 1));
+        // Out of its sight for 5 s it cools down for 5 s, then hunts again.
+        Game.Place(100);
+        Game.Run("wait 11");
+        Game.Place(Game.At("Barbarian").x + 3);
+        Assert.True(Game.Until(() => Game.State("Barbarian") == 3, 3));
+    }
+
+    [Fact]
+    public void TheBarbariansMeasureDistancesAcrossXZero()
+    {
+        Game.MainScene();
+        Game.Run("key I");
+        Game.Find("Barbarian_Kid").transform.position = new Vector3(-Game.At("Barbarian").x, 10);
+        Game.Run("wait 0.05");
+        Assert.Equal(1, Game.State("Barbarian_Kid"));
+        Game.Find("Barbarian").transform.position = new Vector3(3, 10);
+        Game.Place(-3);
+        Assert.True(Game.Until(() => Game.Hp == 8, 3));
     }
 
     [Fact]
@@ -74,6 +92,19 @@ public class EnemyTests
         Assert.True(Game.At("Dragon").x < 260);
         Game.Place(228);
         Assert.True(Game.Until(() => Game.State("Dragon") == 0 && Mathf.Abs(Game.At("Dragon").x - 260) <= 0.3f, 2));
+    }
+
+    [Fact]
+    public void TheDragonWalksBackToItsNestFromAcrossXZero()
+    {
+        Game.MainScene();
+        Game.Place(250);
+        Assert.True(Game.Until(() => Game.State("Dragon") == 2, 6));
+        Game.Find("Dragon").transform.position = new Vector3(-260, 12);
+        Game.Place(228);
+        Game.Run("wait 0.5");
+        Assert.Equal(2, Game.State("Dragon"));
+        Assert.True(Game.At("Dragon").x > -260);
     }
 
     [Fact]
