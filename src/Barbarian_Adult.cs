@@ -451,6 +451,6 @@ public class Barbarian_Adult : MonoBehaviour
     {
         // This fills the countdown, so a kid appears on the next SpwanKid call unless ObserveKid
         // sees a kid first.
-        spwanKidTime = 60;
+        spwanKidTime = spwanKidTimer;
     }
 }

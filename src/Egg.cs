@@ -84,6 +84,6 @@ public class Egg : MonoBehaviour {
     public void GenerateInit()
     {
         // Sets the timer to the full 60 s so the egg matures on the next Update.
-        growupTime = 60f;
+        growupTime = growupTimer;
     }
 }

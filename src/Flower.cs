@@ -48,11 +48,10 @@ public class Flower : MonoBehaviour {
         if (!isEdibility)
         {
             edibilityTime += Time.deltaTime;
-            // Uses the literal 20, which matches edibilityTimer; the time is clamped so the fill
-            // stays at 1.
-            if (edibilityTime >= 20f)
+            // The time is clamped so the fill stays at 1.
+            if (edibilityTime >= edibilityTimer)
             {
-                edibilityTime = 20f;
+                edibilityTime = edibilityTimer;
                 isEdibility = true;
                 state = 1;
                 FoodManage.instance.SetFoodMatureMessage(3);

@@ -67,6 +67,6 @@ public class Fruit : MonoBehaviour {
 	public void GenerateInit() {
 		// Setting the time to the full 60 makes the next Update mark it edible and play the sound
 		// once.
-		edibilityTime = 60f;
+		edibilityTime = edibilityTimer;
 	}
 }

@@ -224,17 +224,16 @@ public class Player : MonoBehaviour
             //状态机
             switch (playerState)
             {
-                // These case values equal PlayerIdle through PlayerTu and are also the animator
-                // "State" values.
-                case 0:
+                // The states are also the animator "State" values.
+                case PlayerIdle:
                     audioSource.Stop();
                     break;
-                case 1:
+                case PlayerMovement:
                     audioSource.clip = playerMoveClip;
                     audioSource.loop = true;
                     audioSource.Play();
                     break;
-                case 2:
+                case PlayerEat:
                     audioSource.clip = playerEatClip;
                     audioSource.loop = false;
                     audioSource.Play();
@@ -242,7 +241,7 @@ public class Player : MonoBehaviour
                     // Eating and spitting both stop the body and lock control until event 0.
                     changeState = true;
                     break;
-                case 3:
+                case PlayerTu:
                     audioSource.clip = playerTuClip;
                     audioSource.loop = false;
                     audioSource.Play();
