@@ -159,8 +159,7 @@ public class Barbarian_Adult : MonoBehaviour
     private void SpwanTimeShow()
     {
         // The fill runs from 0 to 1 over the 60 s countdown, e.g. 30 s gives 0.5.
-        float fillAmount = (float)spwanKidTime / spwanKidTimer;
-        timeImage.fillAmount = fillAmount;
+        timeImage.fillAmount = spwanKidTime / spwanKidTimer;
     }
     /// <summary>
     /// 状态控制器

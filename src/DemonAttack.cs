@@ -52,7 +52,7 @@ public class DemonAttack : MonoBehaviour {
             FoodType type = other.gameObject.GetComponent<FoodType>();
             if(type!=null)
             {
-                foodType foodTypeSelect = other.gameObject.GetComponent<FoodType>().foodTypeSelect;
+                foodType foodTypeSelect = type.foodTypeSelect;
                 if (foodTypeSelect == foodType.Apple)
                 {
                     Destroy(other.gameObject);

@@ -90,8 +90,7 @@ public class Dragon : MonoBehaviour {
                 sleepTime = 0f;
                 isLook = true;
                 // Each next sleep lasts a random 4.5 to 6.5 seconds.
-                float f = Random.Range(4.5f, 6.5f);
-                sleepTimer = f;
+                sleepTimer = Random.Range(4.5f, 6.5f);
                 lookMessageSpriteRenderer.enabled = true;
             }
             else
@@ -278,8 +277,7 @@ public class Dragon : MonoBehaviour {
                 state = Move;
                 GameObject attackBulletObjClone = Object.Instantiate(attackBulletObj,topTrans.position,topTrans.rotation);
                 // Aims at the position found by the last line check in AttackAction.
-                Vector3 v = attackTrans.position - topTrans.position;
-                attackBulletObjClone.GetComponent<DragonBullet>().SetMove(v);
+                attackBulletObjClone.GetComponent<DragonBullet>().SetMove(attackTrans.position - topTrans.position);
                 break;
             default: break;
         }

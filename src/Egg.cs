@@ -62,8 +62,7 @@ public class Egg : MonoBehaviour {
         }
 
         // Fill goes 0 to 1 over 60 s; after GenerateInit it starts full.
-        float temp = growupTime / growupTimer;
-        timeImage.fillAmount = temp;
+        timeImage.fillAmount = growupTime / growupTimer;
 
         if(state!=oldState)
         {

@@ -61,8 +61,7 @@ public class Flower : MonoBehaviour {
             }
         }
 
-        float temp = edibilityTime / edibilityTimer;
-        timeImage.fillAmount = temp;
+        timeImage.fillAmount = edibilityTime / edibilityTimer;
 
 
         if (state != stateOld)

@@ -48,8 +48,7 @@ public class Fruit : MonoBehaviour {
 				audioSource.Play();
 			}
 		}
-		float f = edibilityTime / edibilityTimer;
-		timeImage.fillAmount = f;
+		timeImage.fillAmount = edibilityTime / edibilityTimer;
 
 		// The Animator parameter is written only when state changes, not every frame.
 		if (state != stateOld) {

@@ -35,7 +35,7 @@ public class HandMan : MonoBehaviour {
 		if (isEat && other.tag == "Food") {
 			FoodType foodType = other.gameObject.GetComponent<FoodType>();
 			if (foodType != null) {
-				global::foodType foodTypeEnum = other.gameObject.GetComponent<FoodType>().foodTypeSelect;
+				global::foodType foodTypeEnum = foodType.foodTypeSelect;
 				if (foodTypeEnum == global::foodType.Apple) {
 					Destroy(other.gameObject);
 				}

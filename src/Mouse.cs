@@ -54,8 +54,7 @@ public class Mouse : MonoBehaviour {
 				state = 1;
 				isLook = true;
 				spriteRenderer.enabled = true;
-				float i = Random.Range(3.5f, 6f);
-				sleepTimer = i;
+				sleepTimer = Random.Range(3.5f, 6f);
 			}
 			// Blinks the message every 0.08 s during the last second before waking.
 			if (sleepTime >= sleepTimer - 1) {

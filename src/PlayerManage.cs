@@ -203,8 +203,7 @@ public class PlayerManage : MonoBehaviour
     {
         float a = playerHp / playerMaxHp * 2;
         if(a < 0.7f) { a = 0.7f; }
-        Vector3 b = new Vector3(a, a, a);
-        playerTrans.localScale = b;
+        playerTrans.localScale = new Vector3(a, a, a);
     }
     void PlayerDie()
     {

@@ -43,8 +43,7 @@ public class Rat : MonoBehaviour
         audioSource = GetComponent<AudioSource>();
         edibilityClip = Resources.Load<AudioClip>("Sound/flower");
         startPos = transform.position;
-        Vector3 dir = new Vector3(transform.position.x, transform.position.y - 8, transform.position.z);
-        changPos = dir;
+        changPos = new Vector3(transform.position.x, transform.position.y - 8, transform.position.z);
     }
 
     // Update is called once per frame
@@ -71,8 +70,7 @@ public class Rat : MonoBehaviour
         //---
 
         //果实成熟读条计时管理---
-        float a = edibilityTime / edibilityTimer;
-        timeImage.fillAmount = a;
+        timeImage.fillAmount = edibilityTime / edibilityTimer;
 
         if (state != stateOld)
         {

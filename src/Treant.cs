@@ -60,8 +60,7 @@ public class Treant : MonoBehaviour
             {
                 sleepTime = 0;
                 //睡眠时间随机
-                float a = Random.Range(5f, 8f);
-                sleepTimer = a;
+                sleepTimer = Random.Range(5f, 8f);
                 //--
                 state = 1;
                 isLook = true;

@@ -62,8 +62,7 @@ public class Trees : MonoBehaviour
         }
         //---
         //果实成熟读条计时管理---
-        float a = spawnTime / spawnTimer;
-        timeImage.fillAmount = a;
+        timeImage.fillAmount = spawnTime / spawnTimer;
     }
 
     //玩家选择果子后生成苹果

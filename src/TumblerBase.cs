@@ -59,8 +59,7 @@ public class TumblerBase : MonoBehaviour
                 // Spawn x lands anywhere from 18.5 left to 18.5 right of AttackPos, slightly wider
                 // than the 18-unit watch line; y and z stay at AttackPos.
                 float randNumber = Random.Range(-18.5f, 18.5f);
-                Vector3 newAttackPos = attackTrans.position;
-                newAttackPos = new Vector3(attackTrans.position.x + randNumber, attackTrans.position.y, attackTrans.position.z);
+                Vector3 newAttackPos = new Vector3(attackTrans.position.x + randNumber, attackTrans.position.y, attackTrans.position.z);
                 Instantiate(attackObj, newAttackPos, Quaternion.identity);
             }
         }
