@@ -11,7 +11,7 @@ public class Akdo : MonoBehaviour
     /// </summary>
     private Transform playerTrans;
     private Transform lookTrans;
-    private Vector3 spwanTrans;
+    private Vector3 spwanPos;
     private GameObject attackObj;
     private float attackTime;
     private float attackTimer = 0.8f;
@@ -71,7 +71,7 @@ public class Akdo : MonoBehaviour
                     // The strike position is taken 2 units below the player when the cooldown
                     // ends. The strike appears attackTimer seconds later at that position, not
                     // where the player is by then.
-                    spwanTrans = new Vector3(playerTrans.position.x, playerTrans.position.y - 2, playerTrans.position.z);
+                    spwanPos = new Vector3(playerTrans.position.x, playerTrans.position.y - 2, playerTrans.position.z);
                 }
             }
 
@@ -85,7 +85,7 @@ public class Akdo : MonoBehaviour
 
                     isAttack = false;
 
-                    Instantiate(attackObj, spwanTrans, playerTrans.rotation);
+                    Instantiate(attackObj, spwanPos, playerTrans.rotation);
                 }
             }
 

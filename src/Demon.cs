@@ -344,22 +344,22 @@ public class Demon : MonoBehaviour {
                 // guarantees at least one free index, so the loop ends.
                 while (isRandomNumber)
                 {
-                    bool isC = false;
+                    bool isUnused = false;
                     int index = Random.Range(0, 5);
                     Debug.Log("index:" + index);
                     for (int k = 0; k < numberUsed.Length; k++)
                     {
                         if (numberUsed[k] != index)
                         {
-                            isC = true;
+                            isUnused = true;
                         }
                         else
                         {
-                            isC = false;
+                            isUnused = false;
                             break;
                         }
                     }
-                    if (isC)
+                    if (isUnused)
                     {
                         isRandomNumber = false;
                         for (int m = 0; m < numberUsed.Length; m++)

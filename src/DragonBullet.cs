@@ -6,7 +6,7 @@ public class DragonBullet : MonoBehaviour
     private Rigidbody2D body;
     private float speed = 5;
     private bool isMove;
-    private Vector3 attackTrans;
+    private Vector3 attackDirection;
     private GameObject bulletTeXiao;
     void Start()
     {   
@@ -22,14 +22,14 @@ public class DragonBullet : MonoBehaviour
         {
             // Direction isn't normalized, so its length scales speed: (2,0,0) gives 10 units per
             // second.
-            body.velocity = attackTrans * speed;
+            body.velocity = attackDirection * speed;
         }
     }
 
 
-    public void SetMove(Vector3 targetTrans)
+    public void SetMove(Vector3 direction)
     {
-        attackTrans = targetTrans;
+        attackDirection = direction;
         isMove = true;
     }
 

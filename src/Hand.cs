@@ -76,14 +76,14 @@ public class Hand : MonoBehaviour {
 	/// last one. Each point gets roughly a third of the rolls.
 	/// </summary>
 	int NumberCount() {
-		bool bo = true;
+		bool isRolling = true;
 		int index = 0;
-		while (bo) {
-			float f = Random.Range(0f, 1f);
-			if (f < 0.33f) {
+		while (isRolling) {
+			float roll = Random.Range(0f, 1f);
+			if (roll < 0.33f) {
 				index = 0;
 			}
-			else if (f < 0.66f) {
+			else if (roll < 0.66f) {
 				index = 1;
 			}
 			else {
@@ -91,7 +91,7 @@ public class Hand : MonoBehaviour {
 			}
 			if (index != oldIndex) {
 				oldIndex = index;
-				bo = false;
+				isRolling = false;
 			}
 		}
 		return index;

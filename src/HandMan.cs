@@ -33,24 +33,24 @@ public class HandMan : MonoBehaviour {
 			isEat = true;
 		}
 		if (isEat && other.tag == "Food") {
-			FoodType foodType = other.gameObject.GetComponent<FoodType>();
-			if (foodType != null) {
-				global::foodType foodTypeEnum = foodType.foodTypeSelect;
-				if (foodTypeEnum == global::foodType.Apple) {
+			FoodType food = other.gameObject.GetComponent<FoodType>();
+			if (food != null) {
+				foodType foodTypeEnum = food.foodTypeSelect;
+				if (foodTypeEnum == foodType.Apple) {
 					Destroy(other.gameObject);
 				}
-				if (foodTypeEnum == global::foodType.Barbarian) {
+				if (foodTypeEnum == foodType.Barbarian) {
 					Destroy(other.gameObject); //目前是销毁
 				}
-				if (foodTypeEnum == global::foodType.Egg) {
+				if (foodTypeEnum == foodType.Egg) {
 					// Egg and Flower are reset through DoEat instead of being destroyed. Food
 					// types without a branch are left untouched.
 					other.gameObject.GetComponent<Egg>().DoEat();
 				}
-				if (foodTypeEnum == global::foodType.Flower) {
+				if (foodTypeEnum == foodType.Flower) {
 					other.gameObject.GetComponent<Flower>().DoEat();
 				}
-				if (foodTypeEnum == global::foodType.Fruit) {
+				if (foodTypeEnum == foodType.Fruit) {
 					Destroy(other.gameObject);
 				}
 			}

@@ -10,14 +10,14 @@ public class Iron : MonoBehaviour {
 
 		// Launch velocity: 50/50 left or right, horizontal speed 0.1–9 and upward speed 4–8.5. The
 		// object lives 3 s.
-		float i = Random.Range(0f, 1f);
+		float sideRoll = Random.Range(0f, 1f);
 		int direction = 1;
-		if (i < 0.5f) {
+		if (sideRoll < 0.5f) {
 			direction = -1;
 		}
-		float j = Random.Range(4f, 8.5f);
-		float MoveSpeed = Random.Range(0.1f, 9f);
-		body.velocity = transform.right * direction * MoveSpeed + transform.up * j;
+		float upSpeed = Random.Range(4f, 8.5f);
+		float sideSpeed = Random.Range(0.1f, 9f);
+		body.velocity = transform.right * direction * sideSpeed + transform.up * upSpeed;
 
 		Destroy(gameObject, 3);
 	}

@@ -91,15 +91,15 @@ public class Magic : MonoBehaviour {
 			Debug.Log("幻术攻击");
 			findPosNow = Vector3.zero;
 
-			// Integer Random.Range excludes 4, so j is 0..3 and exactly one of the four spawned
+			// Integer Random.Range excludes 4, so realIndex is 0..3 and exactly one of the four spawned
 			// copies is real.
-			int j = Random.Range(0, 4);
+			int realIndex = Random.Range(0, 4);
 
-			Debug.Log("x:" + j);
+			Debug.Log("x:" + realIndex);
 			
 			for (int i = 0; i < attackTrans.Length - 1; i++) {
 				GameObject magicObg = GameObject.Instantiate(attackObj, attackTrans[i].position, attackTrans[i].rotation);
-				if (i == j) {
+				if (i == realIndex) {
 					magicObg.GetComponent<MagicAttack>().SetMove(true);
 				}
 				else {

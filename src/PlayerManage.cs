@@ -144,8 +144,8 @@ public class PlayerManage : MonoBehaviour
         else 
         {
             //添加受伤特效---
-            var a = Instantiate(playerHurtTeXiao, playerTrans.position, playerTrans.rotation);
-            a.transform.SetParent(playerTrans);
+            var hurtTeXiao = Instantiate(playerHurtTeXiao, playerTrans.position, playerTrans.rotation);
+            hurtTeXiao.transform.SetParent(playerTrans);
             //---
             //添加声音
             if(amount != autoAcValue && amount!= 5)
@@ -168,8 +168,8 @@ public class PlayerManage : MonoBehaviour
             playerHpTemp = playerMaxHp;
         }
         //添加吃东西的特效---
-        var a =Instantiate(playerEatTeXiao, playerTrans.position, playerTrans.rotation);
-        a.transform.SetParent(playerTrans);
+        var eatTeXiao =Instantiate(playerEatTeXiao, playerTrans.position, playerTrans.rotation);
+        eatTeXiao.transform.SetParent(playerTrans);
         //------
     }
     #endregion
@@ -190,9 +190,9 @@ public class PlayerManage : MonoBehaviour
             playerHp = Mathf.MoveTowards(playerHp, playerHpTemp, Time.deltaTime * 250);
         }
         // e.g. 30 of 120 fills a quarter of the bar.
-        float a = playerHp / playerMaxHp;
-        if (a < 0) { a = 0; }
-        playerHpImage.fillAmount = a;
+        float fillAmount = playerHp / playerMaxHp;
+        if (fillAmount < 0) { fillAmount = 0; }
+        playerHpImage.fillAmount = fillAmount;
         // The cast truncates, so 12.9 shows as 12.
         playerHpText.text = ((int)playerHp).ToString();
         playerHpMaxText.text = ((int)playerMaxHp).ToString();
@@ -201,9 +201,9 @@ public class PlayerManage : MonoBehaviour
     #region 玩家变化样式
     void PlayerChangeBody()
     {
-        float a = playerHp / playerMaxHp * 2;
-        if(a < 0.7f) { a = 0.7f; }
-        playerTrans.localScale = new Vector3(a, a, a);
+        float scale = playerHp / playerMaxHp * 2;
+        if(scale < 0.7f) { scale = 0.7f; }
+        playerTrans.localScale = new Vector3(scale, scale, scale);
     }
     void PlayerDie()
     {

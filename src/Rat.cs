@@ -87,10 +87,10 @@ public class Rat : MonoBehaviour
         }
     }
     //设置位置
-    public void SetPos(bool isBool)
+    public void SetPos(bool isStart)
     {
         // true returns to the start point, false goes 8 units below it.
-        if (isBool) { targetPos = startPos; }
+        if (isStart) { targetPos = startPos; }
         else { targetPos = changPos; }
         isChangPos = true;
     }

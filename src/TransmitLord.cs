@@ -45,9 +45,9 @@ public class TransmitLord : MonoBehaviour
         if (other.tag == "Player" && goInto > 0)
         {
             //传送检测
-            int a = CountIntoNumber();
+            int index = CountIntoNumber();
             //不能传送
-            if(a == -5)
+            if(index == -5)
             {
                 Debug.Log("无法传送,重新定位");
             }
@@ -60,7 +60,7 @@ public class TransmitLord : MonoBehaviour
                 // The short freeze zeroes the player's velocity as it is moved.
                 Player.instance.SetPlayerUnableControl(true, 0.05f);
                 //设置玩家位置
-                other.transform.position = transmitTrans[a].position;
+                other.transform.position = transmitTrans[index].position;
             }
         }
     }
@@ -70,29 +70,29 @@ public class TransmitLord : MonoBehaviour
     {
         // Each of the four points has a 0.25 chance. Repeating the last pick returns -5 and
         // nothing happens this step, so the same point is never used twice in a row.
-        int a = 0;
-        bool isBool = false;
-        float b = Random.Range(0f, 1f);
-        if (b < 0.25f) 
+        int index = 0;
+        bool isRepeat = false;
+        float roll = Random.Range(0f, 1f);
+        if (roll < 0.25f) 
         {
-            a = 0;
+            index = 0;
         } 
-        else if (b < 0.5f)
+        else if (roll < 0.5f)
         {
-            a = 1;
+            index = 1;
         }
-        else if (b < 0.75f)
+        else if (roll < 0.75f)
         {
-            a = 2;
+            index = 2;
         }
         else
         {
-            a = 3;
+            index = 3;
         }
-        if(a == oldInto) { isBool = true; }
-        else { oldInto = a;  }
-        if(isBool) { return -5; }
-        else { return a; }
+        if(index == oldInto) { isRepeat = true; }
+        else { oldInto = index;  }
+        if(isRepeat) { return -5; }
+        else { return index; }
     }
     //设置传送初始化
     public void SetTransmitInit(int number)

@@ -111,9 +111,9 @@ public class Treant : MonoBehaviour
                             //播放树人音效
                             audioSource.Play();
                             //--
-                            GameObject a = Instantiate(attackObj, attackTrans.position, attackTrans.rotation);
+                            GameObject attackObjClone = Instantiate(attackObj, attackTrans.position, attackTrans.rotation);
                             //龙卷风不要动
-                            a.GetComponent<DemonAttack>().SetMove(false);
+                            attackObjClone.GetComponent<DemonAttack>().SetMove(false);
                             break;
                         }
                     }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Watches a horizontal line through LookPos and, while the player is on it, drops a Tumbler prefab
-/// at a random x near AttackPos every attackCoolTime seconds; the sound plays only while the player
+/// at a random x near AttackPos every attackCoolTimer seconds; the sound plays only while the player
 /// is seen.
 /// </summary>
 public class TumblerBase : MonoBehaviour
@@ -10,8 +10,8 @@ public class TumblerBase : MonoBehaviour
     Transform lookTrans;
     Transform attackTrans;
     GameObject attackObj;
-    float attackCoolTime = 0.7f;
-    float attackCoolTimer;
+    float attackCoolTimer = 0.7f;
+    float attackCoolTime;
     AudioSource audioSource;
     // Use this for initialization
     void Start()
@@ -52,10 +52,10 @@ public class TumblerBase : MonoBehaviour
         {
             // The timer keeps its value while the player is out of sight, so a return can drop an
             // object sooner than 0.7 s.
-            attackCoolTimer += Time.deltaTime;
-            if (attackCoolTimer >= attackCoolTime)
+            attackCoolTime += Time.deltaTime;
+            if (attackCoolTime >= attackCoolTimer)
             {
-                attackCoolTimer = 0;
+                attackCoolTime = 0;
                 // Spawn x lands anywhere from 18.5 left to 18.5 right of AttackPos, slightly wider
                 // than the 18-unit watch line; y and z stay at AttackPos.
                 float randNumber = Random.Range(-18.5f, 18.5f);
