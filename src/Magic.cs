@@ -91,8 +91,8 @@ public class Magic : MonoBehaviour {
 			Debug.Log("幻术攻击");
 			findPosNow = Vector3.zero;
 
-			// Integer Random.Range excludes 4, so realIndex is 0..3 and exactly one of the four spawned
-			// copies is real.
+			// Integer Random.Range excludes 4, so realIndex is 0..3 and exactly one of the four
+			// spawned copies is real.
 			int realIndex = Random.Range(0, 4);
 
 			Debug.Log("x:" + realIndex);
